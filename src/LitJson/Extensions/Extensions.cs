@@ -1,0 +1,36 @@
+using LitJson;
+
+namespace LitJson.Extensions
+{
+    /// <summary>
+    /// Each helper writes a name and then its value. Calls belong inside an object opened with
+    /// WriteObjectStart.
+    /// </summary>
+    public static class Extensions
+    {
+	public static void WriteProperty(this JsonWriter w, string name, long value)
+	{
+	    w.WritePropertyName(name);
+	    w.Write(value);
+	}
+
+	public static void WriteProperty(this JsonWriter w, string name, string value)
+	{
+	    w.WritePropertyName(name);
+	    w.Write(value);
+	}
+
+	public static void WriteProperty(this JsonWriter w, string name, bool value)
+	{
+	    w.WritePropertyName(name);
+	    w.Write(value);
+	}
+
+	public static void WriteProperty(this JsonWriter w, string name, double value)
+	{
+	    w.WritePropertyName(name);
+	    w.Write(value);
+	}
+    }
+    
+}
