@@ -9,6 +9,7 @@ public class InternetPing : MonoBehaviour
 
 	public static InternetPing Instance;
 	public bool m_InternetAvailable;
+	public string m_Address = "http://www.google.com";
 	private float m_PingStartTime;
 
 	void Start()
@@ -24,7 +25,7 @@ public class InternetPing : MonoBehaviour
 		try
 		{
 			using (WebClient client = new WebClient())
-			using (client.OpenRead("http://www.google.com"))
+			using (client.OpenRead(m_Address))
 			{
 				m_InternetAvailable = true;
 			}

@@ -433,7 +433,7 @@ public class ResultScreenController : MonoBehaviour
     {
         int gold = UIPointSystem ? UIPointSystem.gold : 0;
         int prevCubes = BlockCurrency.Balance;
-        BlockCurrency.Add(prevCubes + gold);
+        BlockCurrency.Add(gold);
         UpdateScore(prevCubes + gold, 1, () =>
          {
              ItsDone();

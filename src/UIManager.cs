@@ -85,6 +85,10 @@ public class UIManager : MonoBehaviour
             m_CameraSlider.value = 10;
             m_MovementSlider.value = 10;
         }
+
+        InitSensitivity();
+        m_CameraSlider.onValueChanged.AddListener(delegate { CameraChange(); });
+        m_MovementSlider.onValueChanged.AddListener(delegate { MovementChange(); });
     }
 
     public void RestoreDefaults()

@@ -1,0 +1,6 @@
+/// <summary>
+/// Stands for a AudioSource; the converters only move it whole.
+/// </summary>
+public class AudioSourceProxy : ComponentProxy
+{
+}

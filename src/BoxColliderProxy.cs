@@ -1,0 +1,6 @@
+/// <summary>
+/// Stands for a BoxCollider; the converters only move it whole.
+/// </summary>
+public class BoxColliderProxy : ComponentProxy
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Stands for a EnemyStateMachine; the converters only move it whole.
+/// </summary>
+public class EnemyStateMachineProxy : ComponentProxy
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Stands for a ExplosiveObject; the converters only move it whole.
+/// </summary>
+public class ExplosiveObjectProxy : ComponentProxy
+{
+}

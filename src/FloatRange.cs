@@ -1,0 +1,15 @@
+/// <summary>
+/// A range between two floats (EnemyWeapon's inaccuracy).
+/// </summary>
+[System.Serializable]
+public struct FloatRange
+{
+    public float min;
+    public float max;
+
+    public FloatRange(float min, float max)
+    {
+	this.min = min;
+	this.max = max;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Stands for a MeshRenderer; the converters only move it whole.
+/// </summary>
+public class MeshRendererProxy : ComponentProxy
+{
+}

@@ -1,0 +1,28 @@
+using System.Collections;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts on an empty engine, with no services in the Locator.</summary>
+public abstract class TestBase
+{
+    protected TestBase()
+    {
+        Host.Reset();
+        ((IList)typeof(Locator).GetField("service", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+    }
+
+    /// <summary>Adds a component to a new object as the scene loader does: fields are set before Awake.</summary>
+    protected static T Make<T>(string name, params object[] fields) where T : Component
+    {
+        T c = null;
+        Host.Build(() =>
+        {
+            c = new GameObject(name).AddComponent<T>();
+            for (int i = 0; i < fields.Length; i += 2) Host.Set(c, (string)fields[i], fields[i + 1]);
+        });
+        return c;
+    }
+}
