@@ -259,7 +259,6 @@ public class GameFlowTests : TestBase
     /// <summary>A level with its player, point system, result screen and leaderboard, as the level holds them.</summary>
     void Level(string scene, int minutes, int seconds, int difficulty)
     {
-        typeof(PlayGamesPlatform).GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         s = GameScene.Start();
         Load(scene);
         DynamicDifficultyManager.Instance.DifficultySelected(difficulty);
