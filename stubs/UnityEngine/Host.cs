@@ -130,14 +130,20 @@ namespace UnityEngine
         #region Scenes
         public static void RegisterScene(string name, Action build) { s_Scenes.Add((name, build)); }
 
-        /// <summary>Creates objects as a scene load does: Awake and OnEnable run once build has returned.</summary>
+        /// <summary>
+        /// Creates objects as a scene load does: Awake and OnEnable run once build has returned (once the outermost
+        /// build has returned, when builds nest).
+        /// </summary>
         public static void Build(Action build)
         {
-            var outer = s_Pending;
-            s_Pending = new List<Component>();
-            var pending = s_Pending;
+            if (s_Pending != null)
+            {
+                build();
+                return;
+            }
+            var pending = s_Pending = new List<Component>();
             try { build(); }
-            finally { s_Pending = outer; }
+            finally { s_Pending = null; }
             foreach (var c in pending)
             {
                 c.m_Pending = false;
@@ -279,16 +285,8 @@ namespace UnityEngine
                 var copy = Clone(((Component)original).gameObject, parent);
                 return ((GameObject)copy).m_Components[((Component)original).gameObject.m_Components.IndexOf((Component)original)];
             }
-            var outer = s_Pending;
-            s_Pending = s_Pending ?? new List<Component>();
-            var pending = s_Pending;
-            GameObject clone;
-            try { clone = CloneTree(go, parent, go.name + "(Clone)"); }
-            finally { s_Pending = outer; }
-            if (outer == null)
-            {
-                foreach (var c in pending) { c.m_Pending = false; Refresh(c); }
-            }
+            GameObject clone = null;
+            Build(() => clone = CloneTree(go, parent, go.name + "(Clone)"));
             return clone;
         }
 
