@@ -1,7 +1,8 @@
 // The start: plays Unity's part. It registers the build's scenes, builds the launch scene with the objects the
 // scripts need (their serialized fields set as Unity's scene loader would), then turns each standard-input line
 // into input: a KeyCode name presses that key; "click OBJECT METHOD [ARGUMENT]" clicks a button that calls METHOD
-// on OBJECT. After each line it runs frames and prints the active scene and the texts as they change.
+// on OBJECT. After each line it runs frames and prints the active scene and the texts as they change. When
+// standard input closes it saves PlayerPrefs, as Unity does on quit.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,6 +42,8 @@ static class Example
             else Console.WriteLine("? a KeyCode name or: click OBJECT METHOD [ARGUMENT]");
             Run();
         }
+        // as Unity does on quit
+        PlayerPrefs.Save();
     }
 
     // one second of frames, printing what changed after each
@@ -141,7 +144,7 @@ static class Example
 
         // the level select with its information panel and six level buttons
         var levelSelectCanvas = Make("LevelSelectCanvas", root, false);
-        var levelSelect = Add<LevelSelectManager>("LevelSelect", levelSelectCanvas);
+        var levelSelect = levelSelectCanvas.AddComponent<LevelSelectManager>();
         var panel = Make("InformationPanel", levelSelectCanvas, false);
         var reward = Make("RewardImage", panel);
         reward.AddComponent<Image>();

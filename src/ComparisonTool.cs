@@ -186,6 +186,7 @@ public class ComparisonTool : MonoBehaviour
 
 		}
 			
+		jsonString = jsonString.TrimEnd(',');
 		jsonString +=" }] ";//JSON STRING - ADD ]
 
 		Debug.Log("StringData: " + jsonString);
@@ -360,9 +361,9 @@ public class ComparisonTool : MonoBehaviour
 		readedListValues.Add(objectJson[0][indexObject]["dAttack"].ToString());
 		readedListValues.Add(objectJson[0][indexObject]["dFollow"].ToString());
 		readedListValues.Add(objectJson[0][indexObject]["dListen"].ToString());
-		readedListValues.Add(objectJson[0][indexObject]["pAttackRange"].ToString());
+		readedListValues.Add(objectJson[0][indexObject]["pAttackRange"].ToJson());
 		readedListValues.Add(objectJson[0][indexObject]["ewRange"].ToString());
-		readedListValues.Add(objectJson[0][indexObject]["ewInaccuracy"].ToString());
+		readedListValues.Add(objectJson[0][indexObject]["ewInaccuracy"].ToJson());
 		readedListValues.Add(objectJson[0][indexObject]["ewFireRate"].ToString());
 		readedListValues.Add(objectJson[0][indexObject]["ewBurstShots"].ToString());
 		readedListValues.Add(objectJson[0][indexObject]["ewForce"].ToString());
@@ -436,9 +437,9 @@ public class ComparisonTool : MonoBehaviour
 		readedListValues1.Add(objectJson1[0][indexObject]["dAttack"].ToString());
 		readedListValues1.Add(objectJson1[0][indexObject]["dFollow"].ToString());
 		readedListValues1.Add(objectJson1[0][indexObject]["dListen"].ToString());
-		readedListValues1.Add(objectJson1[0][indexObject]["pAttackRange"].ToString());
+		readedListValues1.Add(objectJson1[0][indexObject]["pAttackRange"].ToJson());
 		readedListValues1.Add(objectJson1[0][indexObject]["ewRange"].ToString());
-		readedListValues1.Add(objectJson1[0][indexObject]["ewInaccuracy"].ToString());
+		readedListValues1.Add(objectJson1[0][indexObject]["ewInaccuracy"].ToJson());
 		readedListValues1.Add(objectJson1[0][indexObject]["ewFireRate"].ToString());
 		readedListValues1.Add(objectJson1[0][indexObject]["ewBurstShots"].ToString());
 		readedListValues1.Add(objectJson1[0][indexObject]["ewForce"].ToString());

@@ -37,7 +37,7 @@ public class PauseManager : MonoBehaviour
 
 
         m_MissionText.text = "Finish mission within " + TimeManager.Instance.m_MinutesToBeat[m_MyLevelSelectManager.m_RewardImage.m_Index]
-                           + ":" + TimeManager.Instance.m_SecondsToBeat[m_MyLevelSelectManager.m_RewardImage.m_Index]
+                           + ":" + TimeManager.Instance.m_SecondsToBeat[m_MyLevelSelectManager.m_RewardImage.m_Index].ToString("00")
                            + " to win:";
 
         m_MissionRewardImage.sprite = m_MyLevelSelectManager.m_RewardImage.GetComponent<Image>().sprite;

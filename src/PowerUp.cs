@@ -130,6 +130,7 @@ public static class PowerUp
                 {
                     powerUpChosen = false;
                     buttonPressed = false;
+                    congratsStartTime = 0f;
                     if (powerUpOffered == Type.bullet)
                         bullet = 1;
                     if (powerUpOffered == Type.bulletRIP)

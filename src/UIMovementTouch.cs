@@ -22,8 +22,9 @@ public class UIMovementTouch : MonoBehaviour, IPointerDownHandler, IPointerUpHan
     {
         if (pointerDown)
         {
-            if(Input.touchCount>0)
+            if(Input.touchCount>touchIndex)
             {
+            touch = Input.touches[touchIndex];
            
             if (touch.position != m_PreviousPosition)
             {

@@ -26,8 +26,6 @@ public class UISaveMe : MonoBehaviour
     private void Start()
     {
         UI = Locator.Get<UIManager>();
-
-        touchController = FindObjectOfType<TouchController>();
     }
 
     private void OnEnable()
@@ -64,6 +62,7 @@ public class UISaveMe : MonoBehaviour
     // show death save me
     public void Open()
     {
+        touchController = FindObjectOfType<TouchController>();
         if (touchController)
         {
             touchController.gameObject.SetActive(false);

@@ -236,10 +236,12 @@ public class ExporterTests : TestBase
         var enemy = Obj("Grunt", C16Enemy);
         enemy.transform.position = new Vector3(1, 2, 3);
         enemy.GetComponent<Stats>().MaxHealth = 40;
+        Obj("Barrel", C16Barrel); // recognized, not written
         var tool = Obj("Tool", typeof(ComparisonTool)).GetComponent<ComparisonTool>();
         tool.IdentifyGameObjects();
         File.Move(Path.Combine(dir, "object.json"), Path.Combine(dir, "oldObject.json"));
         enemy.GetComponent<Stats>().MaxHealth = 50;
+        enemy.GetComponent<EnemyWeapon>().properties.inaccuracy = new FloatRange(-1, 2);
         tool.IdentifyGameObjects();
 
         Host.PressKey(KeyCode.P);
@@ -251,10 +253,12 @@ public class ExporterTests : TestBase
         tool.GetFormatedString1(0);
         Assert.StartsWith("type: Enemy\nname: Grunt\nlayer: 0\ntag: Untagged\npositionX: 1\npositionY: 2\npositionZ: 3\nrotationX: 0\n", tool.formattedValues);
         Assert.EndsWith("Stats maxHealth: 50\n", tool.formattedValues);
+        Assert.Contains("EnemyWeapon Inaccuracy: {\"min\":-1,\"max\":2}\n", tool.formattedValues);
         Assert.EndsWith("Stats maxHealth: 40\n", tool.formattedValues1);
         tool.CompareObjects();
         Assert.StartsWith("type values are equal! \n", tool.comparisonString);
         Assert.Contains("positionZ values are equal! \n", tool.comparisonString);
+        Assert.Contains("EnemyWeapon Inaccuracy values are NOT equal! \n", tool.comparisonString);
         Assert.EndsWith("Stats maxHealth values are NOT equal! \n", tool.comparisonString);
     }
 

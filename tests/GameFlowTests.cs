@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using GooglePlayGames;
@@ -57,6 +59,19 @@ public class GameFlowTests : TestBase
         Assert.Same(s.Buttons[3], m.GetNextLevelToLoad());
         Assert.True(m && s.Launch);
         NoErrors();
+    }
+
+    [Fact]
+    public void TheStartSelectsThroughTheLevelSelectCanvasAndSavesOnQuit()
+    {
+        var prefs = Path.Combine(Path.GetTempPath(), "fps-example", "PlayerPrefs.txt");
+        if (File.Exists(prefs)) File.Delete(prefs);
+        var output = new StringWriter();
+        Console.SetOut(output);
+        Console.SetIn(new StringReader("click Loading LoadAsync LevelSelect\nclick LevelSelectCanvas SelectThisObject LevelButton1\nclick MovementSlider set_value 5\n"));
+        Assembly.Load("example").GetType("Example").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        Assert.Contains("LevelText: Level 1", output.ToString());
+        Assert.Contains("Movement=5", File.ReadAllLines(prefs));
     }
 
     [Fact]
@@ -211,6 +226,7 @@ public class GameFlowTests : TestBase
                 Host.Set(p, f, new WeaponSelectionObj { WeaponImg = GameScene.Add<Image>(f, t), WeaponAmmo = GameScene.Add<Text>(f + "Ammo", t) });
         });
         weapons = w;
+        TimeManager.Instance.m_SecondsToBeat[1] = 7;
         Time.timeScale = 0f;
         p.gameObject.SetActive(true);
         return p;
@@ -221,7 +237,7 @@ public class GameFlowTests : TestBase
     {
         var p = Pause(out var weapons);
         Assert.Equal(("1:10", "4/12"), (p.m_TimeText.text, p.m_EnemyText.text));
-        Assert.Equal("Finish mission within 2:30 to win:", p.m_MissionText.text);
+        Assert.Equal("Finish mission within 2:07 to win:", p.m_MissionText.text);
         Assert.Equal("weaponGrey1", Name(p.m_MissionRewardImage));
         Assert.Equal("Other", p.m_OtherGameNameField.text);
         Assert.Equal(("0/0", "5/10", "15/30"), (p.LeftWeapon.WeaponAmmo.text, p.MidWeapon.WeaponAmmo.text, p.RightWeapon.WeaponAmmo.text));

@@ -62,10 +62,14 @@ public class GameSystemsTests : TestBase
         Assert.Equal(new[] { "No data", "", "", "Player" }, Texts(rows[1]));
         Assert.Equal(new[] { "0°", "1234" }, new[] { rows[0][3].text, rows[2][3].text });
         lb.AddScore(500, id);
+        var me = (UnityEngine.SocialPlatforms.LocalUser)Social.localUser;
+        (me.id, me.userName) = ("rival", "Rival");
+        lb.AddScore(900, id);
+        (me.id, me.userName) = ("local", "Player");
 
         lb.ShowWeekResults();
         Assert.Equal(new[] { Color.grey, Color.red }, buttons.Take(2).Select(b => b.color));
-        Assert.Equal(new[] { "1°", "", "", "1°", "Player", "", "", "Player", "500", "", "", "500" }, rows.SelectMany(Texts));
+        Assert.Equal(new[] { "1°", "2°", "", "2°", "Rival", "Player", "", "Player", "900", "500", "", "500" }, rows.SelectMany(Texts));
 
         lb.ClearLeaderboard();
         Assert.All(rows.SelectMany(Texts), t => Assert.Equal("", t));
@@ -115,6 +119,9 @@ public class GameSystemsTests : TestBase
         AssertOwned(PowerUp.powerUpOffered);
         Assert.Equal(Today, PlayerPrefs.GetInt("LastPowerUpDay"));
         PlayerPrefs.SetInt("LastPowerUpDay", 0);
+        Host.ClickGUI("JUST TO COMPILE");
+        Assert.False(PowerUp.OfferStartPowerUp());
+        Assert.False(PowerUp.OfferStartPowerUp()); // the second offer waits its 10 s too
         PlayerPrefs.SetInt("NoStartPowerUp", 1);
         Assert.True(PowerUp.OfferStartPowerUp());
     }
@@ -410,11 +417,12 @@ public class GameSystemsTests : TestBase
         var s = GameScene.Start();
         s.LoadThroughLoader("Level1");
         var levelObject = Obj("LevelObject");
+        var touch = Add<TouchController>("Touch");
         s.Launch.autoWatchTime = 3;
         s.Ping.m_InternetAvailable = true;
         s.SaveMe.gameObject.SetActive(true);
         var label = Host.Get<Text>(s.SaveMe, "selfDestructLabel");
-        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal((0f, false), (Time.timeScale, touch.gameObject.activeSelf));
         Assert.Equal(new[] { true, false }, Active(Host.Get<GameObject>(s.SaveMe, "saveButtonGameObject"),
             Host.Get<GameObject>(s.SaveMe, "noInternetGameObject")));
         Assert.Equal(1, PlayerPrefs.GetInt("Deaths"));
@@ -427,10 +435,13 @@ public class GameSystemsTests : TestBase
 
         Host.Run(1f);
         Assert.False(s.SaveMe.gameObject.activeSelf);
-        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal((1f, true), (Time.timeScale, touch.gameObject.activeSelf));
         FinishLoading(s);
         Assert.False(levelObject); // the level was loaded again
         Assert.Equal("Level1", SceneManagement.Name);
+        touch = Add<TouchController>("Touch");
+        s.SaveMe.gameObject.SetActive(true);
+        Assert.False(touch.gameObject.activeSelf);
         NoErrors();
     }
 

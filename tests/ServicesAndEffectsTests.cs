@@ -7,6 +7,7 @@ using Soomla.Store;
 using Soomla.Store.Example;
 using UnitySplitForce;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Touch input, the internet check, the no-ads item, start-up services, effects, damage senders, small parts.</summary>
@@ -41,12 +42,15 @@ public class ServicesAndEffectsTests : TestBase
         input.getLeft = true;
         Assert.True(input.GetLeft() && !input.GetRight());
 
-        Host.SetTouches(new Touch { position = new Vector2(10f, 10f) });
-        look.OnPointerDown(null);
-        look.touch = new Touch { position = new Vector2(30f, 15f) };
+        Host.SetTouches(new Touch(), new Touch { position = new Vector2(10f, 10f) });
+        look.OnPointerDown(null); // the second finger looks
+        Host.SetTouches(new Touch(), new Touch { position = new Vector2(30f, 15f) });
         Host.Step(0.5f);
         Assert.Equal(10f, input.GetLookX(), 3);
         Assert.Equal(2.5f, input.GetLookY(), 3);
+        Host.SetTouches(new Touch());
+        Host.Step();
+        Assert.Empty(Host.Log);
         look.OnPointerUp(null);
         Assert.Equal(0f, input.GetLookX());
     }
@@ -83,6 +87,8 @@ public class ServicesAndEffectsTests : TestBase
     public void NoAdsItemHidesTheAdsOnlyOnceBought()
     {
         StoreInitializer.bStoreInitialized = false;
+        var owned = (Dictionary<string, int>)typeof(StoreInventory).GetField("s_Balances", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        owned.Clear();
         StoreEvents.OnMarketPurchase = delegate { };
         StoreEvents.OnRestoreTransactionsFinished = delegate { };
         GameObject ad = null;
@@ -103,7 +109,15 @@ public class ServicesAndEffectsTests : TestBase
         Assert.True(ad.activeSelf);
         Assert.False(launch.NoAds);
 
+        owned["no_ads"] = 1; // only a test buys
+        StoreEvents.OnRestoreTransactionsFinished(true);
+        Assert.False(ad.activeSelf);
         StoreEvents.OnMarketPurchase(GameStoreAssets.no_ads, "", new Dictionary<string, string>());
+        Assert.True(launch.NoAds);
+        var boughtAd = ad;
+        SceneManager.LoadScene("Menu"); // the next scene still owns it
+        Host.Step();
+        Assert.NotSame(boughtAd, ad);
         Assert.False(ad.activeSelf);
         Assert.True(launch.NoAds);
     }

@@ -1,5 +1,6 @@
-// Stands in for the Soomla Store: it answers unpaid. Initialize takes the catalogue and logs it, every
-// balance is 0 and nothing is bought; the store events are plain static delegates that only test code raises.
+// Stands in for the Soomla Store: it answers unpaid. Initialize takes the catalogue and logs it; balances are
+// kept by item id, but nothing here buys or grants an item, so every balance stays 0 unless test code sets one;
+// the store events are plain static delegates that only test code raises.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -26,9 +27,13 @@ namespace Soomla.Store
 
     public static class StoreInventory
     {
+        private static readonly Dictionary<string, int> s_Balances = new Dictionary<string, int>();
+
         public static int GetItemBalance(string itemId)
         {
-            return 0;
+            int balance;
+            s_Balances.TryGetValue(itemId, out balance);
+            return balance;
         }
     }
 

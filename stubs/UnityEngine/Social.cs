@@ -1,6 +1,6 @@
 // Stands in for UnityEngine.Social and UnityEngine.SocialPlatforms: the active social platform and its
 // interfaces. Before a platform is made active, a local one signs in one local player and keeps
-// leaderboards in memory.
+// leaderboards in memory, with the name of each player who posted to them.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
@@ -104,12 +104,13 @@ namespace UnityEngine.SocialPlatforms
     }
 
     /// <summary>
-    /// One local player; every reported score is kept per board with its date.
+    /// One local player; every reported score is kept per board with its date, and the player's name by id.
     /// </summary>
     public class Local : ISocialPlatform
     {
         protected readonly LocalUser m_User = new LocalUser { id = "local", userName = "Player" };
         protected readonly Dictionary<string, List<Score>> m_Boards = new Dictionary<string, List<Score>>();
+        private readonly Dictionary<string, string> m_Names = new Dictionary<string, string>();
 
         public ILocalUser localUser
         {
@@ -128,17 +129,19 @@ namespace UnityEngine.SocialPlatforms
                 m_Boards[board] = new List<Score>();
             }
             m_Boards[board].Add(new Score { userID = m_User.id, value = score, date = DateTime.Now });
+            m_Names[m_User.id] = m_User.userName;
             callback(true);
         }
 
         public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
         {
+            m_Names[m_User.id] = m_User.userName;
             List<IUserProfile> profiles = new List<IUserProfile>();
             foreach (string userID in userIDs)
             {
-                if (userID == m_User.id)
+                if (m_Names.ContainsKey(userID))
                 {
-                    profiles.Add(new UserProfile { id = m_User.id, userName = m_User.userName });
+                    profiles.Add(new UserProfile { id = userID, userName = m_Names[userID] });
                 }
             }
             callback(profiles.ToArray());
