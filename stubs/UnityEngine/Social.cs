@@ -135,7 +135,6 @@ namespace UnityEngine.SocialPlatforms
 
         public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
         {
-            m_Names[m_User.id] = m_User.userName;
             List<IUserProfile> profiles = new List<IUserProfile>();
             foreach (string userID in userIDs)
             {
