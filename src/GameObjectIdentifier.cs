@@ -31,7 +31,7 @@ public class GameObjectIdentifier
 	    RecognizedTypes[(int)RecognizedType.Barry] = new[] {"Transform", "AudioSource", "ExplosiveObject", "CharacterController", "AI"};
 	    RecognizedTypes[(int)RecognizedType.FPS0] = new[] {"Transform", "RemoveBody"};
 	    RecognizedTypes[(int)RecognizedType.FPS0] = new[] {"Transform", "RemoveBody"};
-	    RecognizedTypes[(int)RecognizedType.WeaponPickupZBarrel] = new[] {"Transform", "BoxCollider", "WeaponPickup", "RigidBody"};
+	    RecognizedTypes[(int)RecognizedType.WeaponPickupZBarrel] = new[] {"Transform", "BoxCollider", "WeaponPickup", "Rigidbody"};
 	}
     }
 
