@@ -271,7 +271,7 @@ public class LeaderboardManager : MonoBehaviour
 
         UIPoitSystemController point = Locator.Get<UIPoitSystemController>();
 
-        leaderboardRanks[3].text = playerScore.rank + "°";
+        leaderboardRanks[3].text = (null == playerScore) ? string.Empty : playerScore.rank + "°";
         leaderboardNames[3].text = PlayGamesPlatform.Instance.GetUserDisplayName();
         leaderboardScores[3].text = (null == point) ? "No data" : point.Scores[4].ToString();
     }

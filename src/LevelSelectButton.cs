@@ -25,7 +25,7 @@ public class LevelSelectButton : MonoBehaviour {
 
     #region Properties
     public int Index { get { return index; } }
-    public bool Unlock { get { return unlock;  } set { unlock = false ;} }
+    public bool Unlock { get { return unlock;  } set { unlock = value ;} }
     public string LevelSceneName { get { return levelSceneName; } }
     public Sprite  GreySprite { get { return greySprite; } }
     public Sprite ColorSprite { get { return colorSprite; } }

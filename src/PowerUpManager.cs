@@ -7,6 +7,7 @@ public class PowerUpManager : MonoBehaviour
 {
     private LaunchController launchController;
     private UIManager UI;
+    private VariablesChangedHandler titleChanged;
 
     [SerializeField]
 	private PowerUp.Type powerupType;
@@ -107,10 +108,11 @@ public class PowerUpManager : MonoBehaviour
         {
             var _TitleText = Var.Define("PowerUpMessage", "daily reward");
 
-            Leanplum.VariablesChanged += delegate
+            titleChanged = delegate
             {
                 title.text = _TitleText.Value;
             };
+            Leanplum.VariablesChanged += titleChanged;
         }
 
         panelEarn.SetActive(true, InternetPing.Instance.m_InternetAvailable, closeButton);
@@ -144,7 +146,8 @@ public class PowerUpManager : MonoBehaviour
 
     void OnDisable()
     {
-        if(SceneManagement.LevelIndex == 0 && UI)
+        Leanplum.VariablesChanged -= titleChanged;
+        if(SceneManagement.LevelIndex == 0 && UI && !UI.Loader.gameObject.activeSelf)
             UI.Loader.LoadAsync("Level1");
     }
 

@@ -545,6 +545,7 @@ public class ResultScreenController : MonoBehaviour
     private void ResetResultsScreen()
     {
         scoreNum = 0;
+        updatingScore = false;
         gameObject.GetComponent<Animator>().SetTrigger("reset");
         anim.SetTrigger("reset");
         leaderboardAnim.SetTrigger("reset");

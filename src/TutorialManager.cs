@@ -84,7 +84,7 @@ public class TutorialManager : MonoBehaviour
 
         for (int i = 0; i < OriginalDeactivate.Length; i++)
         {
-            OriginalDeactivate[i].SetActive(true);
+            OriginalDeactivate[i].SetActive(false);
         }
         gameplay.joystick.gameObject.SetActive(false);
         gameplay.firePanel.gameObject.SetActive(false);
@@ -165,6 +165,7 @@ public class TutorialManager : MonoBehaviour
             // The Look stage measures the player's turn from this baseline. It is saved only once
             // per session.
             originalrot = player.transform.rotation.eulerAngles;
+            originalrot.x = Camera.main.transform.rotation.eulerAngles.x;
 
         }
         if (fTimer >= 3f)
@@ -233,7 +234,7 @@ public class TutorialManager : MonoBehaviour
         {
             MovementTutorial.FadeOut();
         }
-        else if (MovementTutorial.bFadingOut && MovementTutorial.gameObject.activeSelf)
+        else if (MovementTutorial.bFadingOut && !MovementTutorial.gameObject.activeSelf)
         {
             bFlag1 = false;
 
@@ -396,7 +397,10 @@ public class TutorialManager : MonoBehaviour
 
         if (!managerUI || !firstTimeTutorial)
         {
-            managerUI.Loader.LoadAsync("Menu");
+            if (managerUI)
+                managerUI.Loader.LoadAsync("Menu");
+            else
+                SceneManagement.LoadAsync("Menu");
         }
         else
         {

@@ -386,6 +386,10 @@ public class GameFlowTests : TestBase
         screen.StartCounters();
         Assert.Contains("CollectingEnemyBlocks", Anim("anim").Triggers);
         counter.triggerCounter0();
+        Host.Step();
+        screen.CloseResultsScreen(); // mid-count: the next open counts again
+        screen.gameObject.SetActive(true);
+        counter.triggerCounter0();
         Host.Run(0.3f);
         Assert.Equal("40", Label("finalScore"));
         counter.triggerCounter1();

@@ -60,7 +60,7 @@ public class GameSystemsTests : TestBase
         Make<UIPoitSystemController>("Points").Scores[4] = 1234;
         lb.ShowTodayResults(); // no score yet: an unranked row with the level's total
         Assert.Equal(new[] { "No data", "", "", "Player" }, Texts(rows[1]));
-        Assert.Equal(new[] { "0°", "1234" }, new[] { rows[0][3].text, rows[2][3].text });
+        Assert.Equal(new[] { "", "1234" }, new[] { rows[0][3].text, rows[2][3].text });
         lb.AddScore(500, id);
         var me = (UnityEngine.SocialPlatforms.LocalUser)Social.localUser;
         (me.id, me.userName) = ("rival", "Rival");
@@ -302,7 +302,7 @@ public class GameSystemsTests : TestBase
             weapons.weaponOrder[1].GetComponent<WeaponBehavior>().bulletsPerClip = 10;
             Add<Camera>("Camera", player.transform).tag = "MainCamera";
             tm = Add<TutorialManager>("Tutorial");
-            tm.OriginalDeactivate = new[] { Obj("Original", null, false) };
+            tm.OriginalDeactivate = new[] { Obj("Original") };
             tm.enemies = new[] { Add<Stats>("Enemy"), Add<Stats>("Enemy") };
             foreach (var e in tm.enemies) e.Health = 100f;
             tm.TutorialCanvas = Obj("TutorialCanvas", null, false);
@@ -325,7 +325,7 @@ public class GameSystemsTests : TestBase
         var g = s.GamePlay;
         var player = Locator.Get<FPSPlayer>();
         Host.Run(3.5f); // stages wait 3 s
-        Assert.Equal(new[] { true, true, true }, Active(tm.LookTutorial.gameObject, tm.TutorialCanvas, s.Info.SkipTutorialButton));
+        Assert.Equal(new[] { true, true, true, false }, Active(tm.LookTutorial.gameObject, tm.TutorialCanvas, s.Info.SkipTutorialButton, tm.OriginalDeactivate[0]));
         Assert.Equal(new[] { false, false, false }, Active(g.joystick.gameObject, g.firePanel, g.pauseButtonGameObject));
         Assert.Equal(0, player.WeaponBehaviorComponent.bulletsPerClip); // empty hands
 

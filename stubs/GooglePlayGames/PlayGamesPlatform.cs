@@ -57,8 +57,8 @@ namespace GooglePlayGames
 
             LeaderboardScoreData data = new LeaderboardScoreData();
             data.Scores = ranked.Take(rowCount).ToArray();
-            // The player without a score on the board gets an unranked entry (rank 0).
-            data.PlayerScore = ranked.Find(s => s.userID == m_User.id) ?? new Score { userID = m_User.id };
+            // Null while the player has no score on the board.
+            data.PlayerScore = ranked.Find(s => s.userID == m_User.id);
             callback(data);
         }
 
