@@ -105,12 +105,12 @@ public static class PowerUp
                     if (GUI.Button(new Rect(Screen.width * 0.14f + Screen.height * 0.45f, Screen.height * 0.55f,
                                            Screen.width * 0.72f - Screen.height * 0.45f, (Screen.width * 0.72f - Screen.height * 0.45f) / 4), "JUST TO COMPILE"))
                     {
-                        LaunchController launchInstLocal = Locator.Get<LaunchController>();
+                        LaunchController launchController = Locator.Get<LaunchController>();
                         AnalyticsManager.Instance.IncrementPowerUpWatches();
                         AnalyticsManager.Instance.SendOffPowerUpVideos();
                         buttonPressed = true;
                         //This is where we show Video Powerup Ad
-                        if (launchInstLocal && !launchInstLocal.NoAds)
+                        if (launchController && !launchController.NoAds)
                             AdCentral.ShowAd("Ad1Launch");
                         return false;
                     }

@@ -317,10 +317,10 @@ public class ResultScreenController : MonoBehaviour
             ItsDone();
         }, UIPointSystem.overAllScore, 2);
         UIPointSystem.overAllScore += UIPointSystem.Scores[4];
-        PointSystemManager instLocal = Locator.Get<PointSystemManager>();
-        if (instLocal)
+        PointSystemManager pointSystem = Locator.Get<PointSystemManager>();
+        if (pointSystem)
         {
-            instLocal.SetOverallScore(UIPointSystem.overAllScore);
+            pointSystem.SetOverallScore(UIPointSystem.overAllScore);
         }
     }
 
@@ -497,47 +497,47 @@ public class ResultScreenController : MonoBehaviour
 
     public void GoHome()
     {
-        UIManager instLocal = Locator.Get<UIManager>();
-        if (!instLocal || !instLocal.Loader)
+        UIManager managerUI = Locator.Get<UIManager>();
+        if (!managerUI || !managerUI.Loader)
             SceneManagement.LoadAsync("Menu");
         else
-            instLocal.Loader.LoadAsync("Menu");
+            managerUI.Loader.LoadAsync("Menu");
     }
 
     public void Retry()
     {
-        UIManager instLocal = Locator.Get<UIManager>();
-        if (!instLocal || !instLocal.Loader)
+        UIManager managerUI = Locator.Get<UIManager>();
+        if (!managerUI || !managerUI.Loader)
             SceneManagement.LoadAsync(SceneManagement.Active.buildIndex);
         else
         {
             parentCanvas.SetActive(false);
-            instLocal.Loader.LoadAsync(SceneManagement.Name);
+            managerUI.Loader.LoadAsync(SceneManagement.Name);
         }
     }
 
     public void NextLevel()
     {
         Time.timeScale = 1f;
-        UIManager instLocal = Locator.Get<UIManager>();
-        LaunchController launchInstLocal = Locator.Get<LaunchController>();
-        if (!instLocal || !launchInstLocal)
+        UIManager managerUI = Locator.Get<UIManager>();
+        LaunchController launchController = Locator.Get<LaunchController>();
+        if (!managerUI || !launchController)
             return;
 
         int nextLevel = SceneManagement.LevelIndex + 1;
 
-        if (nextLevel < launchInstLocal.levelCount + 1)
+        if (nextLevel < launchController.levelCount + 1)
         {
             parentCanvas.SetActive(false);
-            instLocal.LevelSelect.gameObject.SetActive(true);
-            instLocal.LevelSelect.SelectThisObject(instLocal.GetNextLevelToLoad());
-            instLocal.m_RateUsCanvas.SetActive(true);
-            instLocal.gameObject.SetActive(true);
+            managerUI.LevelSelect.gameObject.SetActive(true);
+            managerUI.LevelSelect.SelectThisObject(managerUI.GetNextLevelToLoad());
+            managerUI.m_RateUsCanvas.SetActive(true);
+            managerUI.gameObject.SetActive(true);
         }
         else
         {
-            instLocal.RevealRateUsCanvas();
-            instLocal.Loader.LoadAsync("LevelSelect");
+            managerUI.RevealRateUsCanvas();
+            managerUI.Loader.LoadAsync("LevelSelect");
         }
     }
     #endregion
