@@ -269,11 +269,11 @@ public class LeaderboardManager : MonoBehaviour
 
         }
 
-        UIPoitSystemController point = Locator.Get<UIPoitSystemController>();
+        UIPoitSystemController pointSystem = Locator.Get<UIPoitSystemController>();
 
         leaderboardRanks[3].text = (null == playerScore) ? string.Empty : playerScore.rank + "°";
         leaderboardNames[3].text = PlayGamesPlatform.Instance.GetUserDisplayName();
-        leaderboardScores[3].text = (null == point) ? "No data" : point.Scores[4].ToString();
+        leaderboardScores[3].text = (null == pointSystem) ? "No data" : pointSystem.Scores[4].ToString();
     }
 
     private void PrintScore(UnityEngine.SocialPlatforms.IScore score)

@@ -85,26 +85,26 @@ public class PauseManager : MonoBehaviour
     void FindEquippedWeapon()
     {
         int activeGameObjectIndex = -1, weaponListIndex = -1;
-        WeaponBehavior temp = null;
+        WeaponBehavior weapon = null;
 
             for(int i = 0; i < playerWeapons.weaponOrder.Length; ++i)
             {
-                temp = playerWeapons.weaponOrder[i].GetComponent<WeaponBehavior>();
+                weapon = playerWeapons.weaponOrder[i].GetComponent<WeaponBehavior>();
                 
                 //null check
-                if(!temp)
+                if(!weapon)
                 {
                     continue;
                 }
                 
-                if(temp.haveWeapon)
+                if(weapon.haveWeapon)
                 {
                     //add
-                    weapons.Add(temp);
+                    weapons.Add(weapon);
                     indexCenter = weapons.Count - 1;
 
-                    MidWeapon.WeaponImg.sprite = temp.mySprite;
-                    MidWeapon.WeaponAmmo.text = temp.bulletsLeft.ToString() + "/" + temp.ammo.ToString();
+                    MidWeapon.WeaponImg.sprite = weapon.mySprite;
+                    MidWeapon.WeaponAmmo.text = weapon.bulletsLeft.ToString() + "/" + weapon.ammo.ToString();
                     MidWeapon.WeaponImg.enabled = MidWeapon.WeaponImg.sprite ? true : false;
                 }
                 if(playerWeapons.weaponOrder[i].activeSelf)
@@ -115,13 +115,13 @@ public class PauseManager : MonoBehaviour
             }
             if(activeGameObjectIndex != -1)
             {
-                temp = playerWeapons.weaponOrder[activeGameObjectIndex].GetComponent<WeaponBehavior>();
+                weapon = playerWeapons.weaponOrder[activeGameObjectIndex].GetComponent<WeaponBehavior>();
 
-                if(temp && temp.type != WeaponBehavior.WeaponType.KNIFE)
+                if(weapon && weapon.type != WeaponBehavior.WeaponType.KNIFE)
                 {
                     indexCenter = weaponListIndex;
-                    MidWeapon.WeaponImg.sprite = temp.mySprite;
-                    MidWeapon.WeaponAmmo.text = temp.bulletsLeft.ToString() + "/" + temp.ammo.ToString();
+                    MidWeapon.WeaponImg.sprite = weapon.mySprite;
+                    MidWeapon.WeaponAmmo.text = weapon.bulletsLeft.ToString() + "/" + weapon.ammo.ToString();
                     MidWeapon.WeaponImg.enabled = MidWeapon.WeaponImg.sprite ? true : false;
                 }
             }

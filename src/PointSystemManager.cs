@@ -197,14 +197,14 @@ public class PointSystemManager : MonoBehaviour
     {
         Debug.Log("openResultScreen");
 
-        ResultScreenController point = Locator.Get<ResultScreenController>();
+        ResultScreenController resultScreen = Locator.Get<ResultScreenController>();
 
-        if (null == point)
+        if (null == resultScreen)
         {
             return;
         }
 
-        point.Open();
+        resultScreen.Open();
     }
 
     void LoadUIScoreCanvas()

@@ -42,7 +42,7 @@ public class TutorialManager : MonoBehaviour
 
     [HideInInspector]
     public bool firstTimeTutorial = false;
-    bool bFlag1 = false;
+    bool bMoved = false;
     bool bFlag2 = false;
 
     private UIManager managerUI;
@@ -208,7 +208,7 @@ public class TutorialManager : MonoBehaviour
         {
             gameplay.joystick.gameObject.SetActive(true);
             gameplay.joystick.SetColor(Color.red);
-            bFlag1 = false;
+            bMoved = false;
             MovementTutorial.gameObject.SetActive(true);
             originalpos = player.transform.position;
             NextStage();
@@ -225,18 +225,18 @@ public class TutorialManager : MonoBehaviour
     void State_Move()
     {
         // A squared distance of 10 means about 3.16 units moved from the start position.
-        if (!bFlag1 && (player.transform.position - originalpos).sqrMagnitude > 10.0f)
+        if (!bMoved && (player.transform.position - originalpos).sqrMagnitude > 10.0f)
         {
-            bFlag1 = true;
+            bMoved = true;
         }
 
-        if (bFlag1 && !MovementTutorial.bFadingOut)
+        if (bMoved && !MovementTutorial.bFadingOut)
         {
             MovementTutorial.FadeOut();
         }
         else if (MovementTutorial.bFadingOut && !MovementTutorial.gameObject.activeSelf)
         {
-            bFlag1 = false;
+            bMoved = false;
 
             gameplay.joystick.SetColor(Color.white);
 
