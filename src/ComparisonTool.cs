@@ -161,7 +161,7 @@ public class ComparisonTool : MonoBehaviour
 		foreach (GameObject _object in _gameObjects)
 		{
 			RecognizedType result = gameObjectIdentifier.Identify(_object);
-			if (result != 0)
+			if (result != RecognizedType.Unrecognized)
 			{
 
 				Debug.LogFormat(_object,"Found {0}, id = {1}", _object, gameObjectIdentifier.Identify(_object));
@@ -268,7 +268,7 @@ public class ComparisonTool : MonoBehaviour
 
 
 
-			objectJson = (JsonData) JsonMapper.ToJson(enemy);
+			objectJson = JsonMapper.ToJson(enemy);
 			jsonString += "\"Element" + elementIndex + "\" : "; 
 			jsonString += objectJson;
 

@@ -53,13 +53,11 @@ public static class EnemyExporterExtensionMethods
 	foreach (var kv in d1)
 	{
 	    TValue val;
-	    var found = d2.TryGetValue(kv.Key, out val);
-	    if (!found)
+	    if (!d2.TryGetValue(kv.Key, out val))
 	    {
 		return false;
 	    }
-	    var valueEquals = kv.Value.Equals(val);
-	    if (!valueEquals)
+	    if (!kv.Value.Equals(val))
 	    {
 		return false;
 	    }
@@ -136,10 +134,8 @@ public static class EnemyExporterExtensionMethods
     public static void SetPrimaryMaterial(this GameObject obj, Material material)
     {
 	var renderer = obj.FindPrimaryRenderer();
-	var renderExists = (null != renderer);
-	var materialExists = (null != material);
 	// If either the renderer or the material is missing, nothing is changed.
-	if (renderExists && materialExists)
+	if ((null != renderer) && (null != material))
 	{
 	    renderer.sharedMaterial = material;
 	}

@@ -556,7 +556,7 @@ public class ResultScreenController : MonoBehaviour
 
         overAllScoreObj.GetComponent<Animator>().enabled = false;
         finalScoreUI.SetActive(false);
-        bonusesUI.localPosition = new Vector3(0f, 0f, 0f);
+        bonusesUI.localPosition = Vector3.zero;
         finalScoreLabelUI.localPosition = new Vector3(0f, 14.47499f, 0f);
         goldAnim.gameObject.SetActive(false);
         doItOnce = true;

@@ -52,7 +52,7 @@ public class _UIParticleSpawner : MonoBehaviour {
 
                 // since we instantiate a particle, we have to assign it to the particleInternalList
 
-                particleInternalList[currentObj] = Instantiate(particleList[currentObj], customPositions[currentObj].position, customPositions[currentObj].rotation) as GameObject;
+                particleInternalList[currentObj] = Instantiate(particleList[currentObj], customPositions[currentObj].position, customPositions[currentObj].rotation);
 
                 // since this is happening and has a destroy time, we need to destroy the duplicates of the particles before we instantiate them again
 
