@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Start, level select, loading, pause, scoring and the result screen (jobs 1 to 6).</summary>
+/// <summary>Start, level select, loading, pause, scoring and the result screen.</summary>
 public class GameFlowTests : TestBase
 {
     GameScene s;

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 7 to 12 and the small parts of 19 that need the game's classes.</summary>
+/// <summary>Leaderboards, power-ups, settings, par times, the tutorial, save me, and small parts that need the game's classes.</summary>
 public class GameSystemsTests : TestBase
 {
     static readonly int Today = DateTime.Now.DayOfYear;
