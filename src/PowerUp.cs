@@ -219,7 +219,7 @@ public static class PowerUp
     #endregion
 
 
-    #region Private variables
+    #region public variables
     public static Type powerUpOffered;
     #endregion
 }
