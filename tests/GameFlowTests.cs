@@ -21,13 +21,9 @@ public class GameFlowTests : TestBase
 
     static void Load(string scene) { SceneManagement.Load(scene); Host.Step(); }
 
-    static void NoErrors() { Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error:")); }
-
     static string Name(Image i) { return i.sprite.name; }
 
     static bool Locked(LevelSelectButton b) { return Host.Get<GameObject>(b, "lockGameObject").activeSelf; }
-
-    void RunLoader() { for (int i = 0; i < 200 && s.Loader.gameObject.activeSelf; i++) Host.Step(); }
 
     [Fact]
     public void StartLoadsMenuAndUIManagerFollowsEachScene()
@@ -122,7 +118,7 @@ public class GameFlowTests : TestBase
         ls.SelectThisObject(s.Buttons[1]);
         ls.LoadSelectedLevel();
         Assert.False(ls.m_InformationPanel.activeSelf);
-        RunLoader();
+        s.RunLoader();
         Assert.Equal("Level2", SceneManagement.Name);
         NoErrors();
     }
@@ -422,7 +418,7 @@ public class GameFlowTests : TestBase
         Host.Step();
         Assert.False(screen.gameObject.activeSelf);
         Assert.Equal(new[] { "gold", "gold", "gold" }, Stars());
-        RunLoader();
+        s.RunLoader();
         Assert.Equal("Menu", SceneManagement.Name);
         NoErrors();
     }
@@ -451,7 +447,7 @@ public class GameFlowTests : TestBase
         Assert.True(s.UI.m_LevelSelectCanvas.activeSelf && s.UI.m_RateUsCanvas.activeSelf);
 
         screen.Retry();
-        RunLoader();
+        s.RunLoader();
         Assert.Equal("Level2", SceneManagement.Name);
         Assert.False(screen);
         NoErrors();
@@ -464,7 +460,7 @@ public class GameFlowTests : TestBase
         points.SetTimeBonusPoints();
         Host.Run(0.2f);
         screen.NextLevel();
-        RunLoader();
+        s.RunLoader();
         Assert.Equal("LevelSelect", SceneManagement.Name);
         Assert.True(s.UI.m_RateUsCanvas.activeSelf);
     }

@@ -38,8 +38,11 @@ public class GameScene
     public void LoadThroughLoader(string scene)
     {
         UI.Loader.LoadAsync(scene);
-        for (int i = 0; i < 200 && Loader.gameObject.activeSelf; i++) Host.Step();
+        RunLoader();
     }
+
+    /// <summary>Runs frames until the loading screen hides.</summary>
+    public void RunLoader() { for (int i = 0; i < 200 && Loader.gameObject.activeSelf; i++) Host.Step(); }
 
     public static GameObject Obj(string name, Transform parent = null, bool active = true)
     {

@@ -32,12 +32,6 @@ public class GameSystemsTests : TestBase
     static GameObject Obj(string name, Transform parent = null, bool active = true) { return GameScene.Obj(name, parent, active); }
     static T Add<T>(string name, Transform parent = null, bool active = true) where T : Component { return GameScene.Add<T>(name, parent, active); }
     static bool[] Active(params GameObject[] gos) { return gos.Select(g => g.activeSelf).ToArray(); }
-    static void NoErrors() { Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error:")); }
-
-    static void FinishLoading(GameScene s)
-    {
-        for (int i = 0; i < 200 && s.Loader.gameObject.activeSelf; i++) Host.Step();
-    }
 
     static string[] Texts(Text[] t) { return t.Select(x => x.text).ToArray(); }
 
@@ -215,7 +209,7 @@ public class GameSystemsTests : TestBase
         s.LoadThroughLoader("Level0");
         Manager(out parts);
         Assert.True(s.Loader.gameObject.activeSelf);
-        FinishLoading(s);
+        s.RunLoader();
         Assert.Equal("Level1", SceneManagement.Name);
         NoErrors();
     }
@@ -373,7 +367,7 @@ public class GameSystemsTests : TestBase
         Tutorial();
         Host.Step();
         s.Info.SkipTutorial();
-        FinishLoading(s);
+        s.RunLoader();
         Assert.Equal("Menu", SceneManagement.Name);
         NoErrors();
     }
@@ -436,7 +430,7 @@ public class GameSystemsTests : TestBase
         Host.Run(1f);
         Assert.False(s.SaveMe.gameObject.activeSelf);
         Assert.Equal((1f, true), (Time.timeScale, touch.gameObject.activeSelf));
-        FinishLoading(s);
+        s.RunLoader();
         Assert.False(levelObject); // the level was loaded again
         Assert.Equal("Level1", SceneManagement.Name);
         touch = Add<TouchController>("Touch");

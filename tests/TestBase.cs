@@ -28,4 +28,6 @@ public abstract class TestBase
         });
         return c;
     }
+
+    protected static void NoErrors() { Assert.DoesNotContain(Host.Log, l => l.StartsWith("Error:")); }
 }
